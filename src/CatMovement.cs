@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class CatMovement : MonoBehaviour
+{
+    [SerializeField] private float screenRadio = 18;
+    [SerializeField] private float catSpeed = 0.05f;
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // Moves a fixed amount per frame, not per second, so speed depends on frame rate.
+        float aux = transform.position.x + catSpeed;
+        if (aux > screenRadio)
+        {
+            // Wraps from the right edge to the left, e.g. with radius 18 a step past 18 jumps to
+            // -18.
+            aux = -screenRadio;
+        }
+
+        transform.position =
+            new Vector3(aux, transform.position.y, transform.position.z);
+    }
+}
