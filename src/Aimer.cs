@@ -47,8 +47,7 @@ public class Aimer : MonoBehaviour
 	
 	private void Update ()
 	{
-		// _aimSpeed is applied here and again in AddAim, so the rate scales with its square.
-		AddAim(_input.GetAim() * Time.deltaTime * _aimSpeed);
+		AddAim(_input.GetAim() * Time.deltaTime);
 
         // Down and up are read each frame; a full charge launches by itself when the timer ends.
         if (_input.GetForceButtonDown())
@@ -125,6 +124,7 @@ public class Aimer : MonoBehaviour
 
     private float GetAngleForNormalizedInput(float normalizedAim, bool isFacingRight)
     {
-        return normalizedAim * _maxAngle;
+        // A positive angle turns the aim's up to the left, so facing right mirrors it.
+        return isFacingRight ? -normalizedAim * _maxAngle : normalizedAim * _maxAngle;
     }
 }

@@ -33,7 +33,6 @@ public class CollectorMove : MonoBehaviour, Dasher
     private void Awake()
     {
         rb = GetComponent<Rigidbody2D>();
-        // The detector is built but never fed input here; dashes come only from the jump button.
         dashDetector = new DashDetector(this, gestureTime);
     }
     void Update()
@@ -41,6 +40,7 @@ public class CollectorMove : MonoBehaviour, Dasher
         if (CanStartPlayer)
         {
             inputX = inputPlayer.GetXInput();
+            dashDetector.insertCurrentDirection(inputX);
 
             if (!dashing && inputPlayer.GetJumpInput())
             {

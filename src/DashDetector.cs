@@ -24,14 +24,7 @@ public class DashDetector
     }
 
     public void insertCurrentDirection(float direction){
-        // Stage 2: input eased off; re-pressing the same way fires the dash and locks in stage -1.
-        if (stage == 2 && direction != 0 && sameDirection(direction, currentDirection))
-        {
-            stage = -1;
-            dasher.Dash(direction);
-            Debug.Log("Stage: " + stage);
-        }
-        else if (stage == 2 && deaccelerating(direction))
+        if (stage == 2 && deaccelerating(direction))
         {
             // Staying eased off past gestureTime cancels the gesture.
             if (Time.time - currentStageTime > gestureTime)
@@ -40,11 +33,24 @@ public class DashDetector
                 Debug.Log("Stage: " + stage);
             }
         }
+        // Stage 2: input eased off; re-pressing the same way fires the dash and locks in stage -1.
+        else if (stage == 2 && direction != 0 && sameDirection(direction, currentDirection))
+        {
+            stage = -1;
+            dasher.Dash(direction);
+            Debug.Log("Stage: " + stage);
+        }
         else if (stage == 0 && direction != 0)
         {
             stage = 1;
             Debug.Log("Stage: " + stage);
             currentDirection = direction;
+            currentStageTime = Time.time;
+        }
+        else if (stage == 1 && deaccelerating(direction))
+        {
+            stage = 2;
+            Debug.Log("Stage: " + stage);
             currentStageTime = Time.time;
         }
         else if (stage == 1 && direction != 0 && sameDirection(direction, currentDirection))
@@ -56,12 +62,6 @@ public class DashDetector
                 stage = -1;
                 Debug.Log("Stage: " + stage);
             }
-        }
-        else if (stage == 1 && deaccelerating(direction))
-        {
-            stage = 2;
-            Debug.Log("Stage: " + stage);
-            currentStageTime = Time.time;
         }
         else if (stage == -1 && deaccelerating(direction))
         {

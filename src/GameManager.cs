@@ -80,20 +80,21 @@ public class GameManager : MonoBehaviour
 
     void CheckGame(int pointsEnd)
     {
-        // Noise restarts each round but points carry over into the next round's total.
+        // Noise and points restart each round; OnGameEnd reports the round's total.
         _noiseAccumulated = 0;
+        _pointsAccumulated = 0;
         OnNoiseChanged?.Invoke((float)_noiseAccumulated / (float)_maxNoiseAllowed);
 
         // After the end state further overflows only reset noise.
         if (state == GameState.Round.first)
         {
             state = GameState.Round.second;
-            OnGameEnd?.Invoke(_pointsAccumulated, state);
+            OnGameEnd?.Invoke(pointsEnd, state);
         }
         else if(state == GameState.Round.second)
         {
             state = GameState.Round.end;
-            OnGameEnd?.Invoke(_pointsAccumulated, state);
+            OnGameEnd?.Invoke(pointsEnd, state);
         }
     }
 }

@@ -30,6 +30,22 @@ public class RestartGame : MonoBehaviour
         Instance = this;
     }
 
+    private void Start()
+    {
+        GameManager.Instance.OnGameEnd += OnGameEnd;
+    }
+
+    /// <summary>
+    /// The end of round one starts round two; the end of round two shows the result.
+    /// </summary>
+    private void OnGameEnd(int points, GameState.Round state)
+    {
+        if (state == GameState.Round.second)
+            RestartGamerRutine();
+        else if (state == GameState.Round.end)
+            EndGameResult();
+    }
+
 
     public void RestartGamerRutine()
     {

@@ -50,13 +50,11 @@ public class ScoreManager : MonoBehaviour
         // A tie falls into the else branch and shows the same result as player one leading.
         if (scorePlayerOne < scorePlayerTwo)
         {
-            // Arguments go to the red and blue text parameters in this order, so player one's
-            // score fills the red text.
-            WinText.Instance.OnGameEndUI(true, true, scorePlayerOne, scorePlayerTwo);
+            WinText.Instance.OnGameEndUI(true, true, scorePlayerTwo, scorePlayerOne);
         }
         else
         {
-            WinText.Instance.OnGameEndUI(true, false, scorePlayerOne, scorePlayerTwo);
+            WinText.Instance.OnGameEndUI(true, false, scorePlayerTwo, scorePlayerOne);
         }
     }
 
