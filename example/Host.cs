@@ -89,7 +89,7 @@ public static partial class Host
         }
         string Or(string text) => string.IsNullOrEmpty(text) ? "-" : text;
         string Holds(GameObject player) => $"({player.transform.position.x:0.0},{player.transform.position.y:0.0}) holds={Or(player.GetComponent<CollectObjects>().GetCurrentItem?.name)}";
-        string In(string cupboard) => Or(Engine.objects.FirstOrDefault(o => o.GetComponent<Item>() && o.transform.parent == Find(cupboard).transform)?.name);
+        string In(Transform cupboard) => Or(Engine.objects.FirstOrDefault(o => o.GetComponent<Item>() && o.transform.parent == cupboard)?.name);
 
         Show("info", "Info", go => go.activeSelf ? go.GetComponent<Text>().text : "-");
         Show("round", "Round", go => go.GetComponent<TextMeshProUGUI>().text);
@@ -100,7 +100,7 @@ public static partial class Host
         Show("red", "RedText", go => Or(go.GetComponent<Text>().text));
         Show("collector", "Collector", Holds);
         Show("shooter", "Shooter", Holds);
-        Show("cupboards", "Cupboard1", go => In("Cupboard1") + "," + In("Cupboard2"));
+        Show("cupboards", "Cupboard1", go => In(go.transform) + "," + In(Find("Cupboard2").transform));
         Show("panels", "Menu", go => go.GetComponent<PanelOpener>() ? Engine.objects.Count(o => o.GetComponent<Panel>()).ToString() : null);
         return s.ToString();
     }
