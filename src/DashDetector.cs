@@ -24,7 +24,7 @@ public class DashDetector
     }
 
     public void insertCurrentDirection(float direction){
-        if (stage == 2 && deaccelerating(direction))
+        if (stage == 2 && Mathf.Abs(direction) <= Mathf.Abs(lastDirection))
         {
             // Staying eased off past gestureTime cancels the gesture.
             if (Time.time - currentStageTime > gestureTime)
