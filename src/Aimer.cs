@@ -60,9 +60,9 @@ public class Aimer : MonoBehaviour
         }
 
         _isFacingRight = _shooterController.IsFacingRight;
-        var nAim = GetAngleForNormalizedInput(_aim, _isFacingRight);
-        _aimTransform.localRotation = Quaternion.Euler(0f, 0f, nAim);
-		_aimArrow.localRotation = Quaternion.Euler(0f, 0f, nAim);
+        var aimAngle = GetAngleForNormalizedInput(_aim, _isFacingRight);
+        _aimTransform.localRotation = Quaternion.Euler(0f, 0f, aimAngle);
+		_aimArrow.localRotation = Quaternion.Euler(0f, 0f, aimAngle);
     }
 
     public void StartApplyingForce()
