@@ -13,15 +13,15 @@ public class CatMovement : MonoBehaviour
     void Update()
     {
         // Moves a fixed amount per frame, not per second, so speed depends on frame rate.
-        float aux = transform.position.x + catSpeed;
-        if (aux > screenRadio)
+        float nextX = transform.position.x + catSpeed;
+        if (nextX > screenRadio)
         {
             // Wraps from the right edge to the left, e.g. with radius 18 a step past 18 jumps to
             // -18.
-            aux = -screenRadio;
+            nextX = -screenRadio;
         }
 
         transform.position =
-            new Vector3(aux, transform.position.y, transform.position.z);
+            new Vector3(nextX, transform.position.y, transform.position.z);
     }
 }
