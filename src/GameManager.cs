@@ -64,7 +64,7 @@ public class GameManager : MonoBehaviour
         _noiseAccumulated += noisePoints;
         
         // Sent as a fraction, e.g. 7 noise with limit 10 gives 0.7; can pass 1 before the reset.
-        OnNoiseChanged?.Invoke((float)_noiseAccumulated / (float)_maxNoiseAllowed);
+        OnNoiseChanged?.Invoke((float)_noiseAccumulated / _maxNoiseAllowed);
         
         // A limit of zero or less ends the round on the first break.
         if(_noiseAccumulated >= _maxNoiseAllowed)
@@ -83,7 +83,7 @@ public class GameManager : MonoBehaviour
         // Noise and points restart each round; OnGameEnd reports the round's total.
         _noiseAccumulated = 0;
         _pointsAccumulated = 0;
-        OnNoiseChanged?.Invoke((float)_noiseAccumulated / (float)_maxNoiseAllowed);
+        OnNoiseChanged?.Invoke((float)_noiseAccumulated / _maxNoiseAllowed);
 
         // After the end state further overflows only reset noise.
         if (state == GameState.Round.first)
