@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// Each test starts a new run at the menu and plays the scenes that example/ builds, as a player
-/// would: keys, axes, pads, contacts and clicks. The jobs are those of shared/DESIGN.md.
+/// would: keys, axes, pads, contacts and clicks.
 /// </summary>
 public class GameTests
 {
@@ -54,7 +54,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job01_CountdownThenPlayersMove()
+    public void CountdownThenPlayersMove()
     {
         Run("axis Horizontal 1", "click Menu ChangeLoadLevel Game");
         foreach (var (wait, info) in new[] { ("0.6", "3"), ("1", "2"), ("1", "1"), ("1", "START") })
@@ -65,7 +65,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job02_CollectorRunsAndDashesOnTheKey()
+    public void CollectorRunsAndDashesOnTheKey()
     {
         Play();
         var body = Get<Rigidbody2D>("Collector");
@@ -81,7 +81,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job02_CollectorDashesOnTheStickGesture()
+    public void CollectorDashesOnTheStickGesture()
     {
         Play();
         var body = Get<Rigidbody2D>("Collector");
@@ -97,7 +97,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job03_ShooterRunsJumpsTwiceAndLands()
+    public void ShooterRunsJumpsTwiceAndLands()
     {
         Play();
         var body = Get<Rigidbody2D>("Shooter");
@@ -117,7 +117,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job04_ItemsSpawnAndDoorShutsOnTheOneLeft()
+    public void ItemsSpawnAndDoorShutsOnTheOneLeft()
     {
         Play();
         GameObject plate = Host.Find("Plate");
@@ -133,7 +133,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job05_PlayerTakesItemAndFreesTheCupboard()
+    public void PlayerTakesItemAndFreesTheCupboard()
     {
         Play();
         Assert.Contains("holds=Plate(Clone) cupboards=-,-", Run("hit Shooter Plate", "wait 0.02"));
@@ -145,7 +145,7 @@ public class GameTests
     [Theory]
     [InlineData("1", 1)]
     [InlineData("-1", -1)]
-    public void Job06_ShooterAimsChargesAndThrowsTowardsItsSide(string move, int side)
+    public void ShooterAimsChargesAndThrowsTowardsItsSide(string move, int side)
     {
         Play();
         Run("hit Shooter Plate", "axis Vertical2 -1", "wait 1", "axis Vertical2 0");
@@ -162,7 +162,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job07_ItemCaughtInFlightIsSaved()
+    public void ItemCaughtInFlightIsSaved()
     {
         Play();
         GameObject plate = Host.Find("Plate");
@@ -172,7 +172,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job08_ItemBreaksOnTheGround()
+    public void ItemBreaksOnTheGround()
     {
         Play();
         GameObject plate = Host.Find("Plate");
@@ -189,7 +189,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job09_NoiseLimitEndsRoundOne()
+    public void NoiseLimitEndsRoundOne()
     {
         Play();
         Run("axis Horizontal 1", "axis Horizontal2 1", "wait 0.2");
@@ -207,7 +207,7 @@ public class GameTests
     [Theory]
     [InlineData(2, 1, "Blue")]
     [InlineData(1, 2, "Red")]
-    public void Job10_EndScreenNamesTheWinner(int blue, int red, string banner)
+    public void EndScreenNamesTheWinner(int blue, int red, string banner)
     {
         Play();
         Round(blue);
@@ -218,7 +218,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job11_MusicStartsOnceAndSurvivesTheLoad()
+    public void MusicStartsOnceAndSurvivesTheLoad()
     {
         SoundManager sound = SoundManager.Instance;
         Run("click Menu ChangeLoadLevel Game", "wait 1");
@@ -230,7 +230,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job12_MenuFadesThenLoadsTheLevelOrQuits()
+    public void MenuFadesThenLoadsTheLevelOrQuits()
     {
         Run("click Menu ChangeLoadLevel Game", "wait 0.4");
         Assert.Equal(true, Param("Fade", "fade"));
@@ -244,7 +244,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job13_InfoPanelOpensAndCloses()
+    public void InfoPanelOpensAndCloses()
     {
         Assert.Contains("panels=1", Run("click Menu OpenPanel", "wait 0.1"));
         Assert.Same(Host.Find("Menu").transform, Host.Find("HowTo").transform.parent);
@@ -254,7 +254,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job14_CatWalksRightAndWraps()
+    public void CatWalksRightAndWraps()
     {
         Run("click Menu ChangeLoadLevel Game", "wait 0.6");
         Transform cat = Host.Find("Cat").transform;
@@ -266,7 +266,7 @@ public class GameTests
     }
 
     [Fact]
-    public void Job15_PadsReplaceTheKeyboard()
+    public void PadsReplaceTheKeyboard()
     {
         Run("pads 2");
         Play();
